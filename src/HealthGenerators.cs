@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns one health pickup at a time at a random spawn point.
+/// </summary>
+public class HealthGenerators : MonoBehaviour {
+	public static HealthGenerators instance;
+	public GameObject[] generatorObjects;
+	public GameObject healthGenerator;
+	public bool isActive;
+	public bool canGenerate =true; 
+	void Awake(){
+		instance = this;
+	}
+	// Use this for initialization
+	void Start () {
+		// First spawn attempt comes after two delays of 120 to 179 seconds each, since
+		// ActivateGenerator schedules again.
+		Invoke ("ActivateGenerator", Random.Range(120, 180));
+	}
+
+	public void  ActivateGenerator (){
+		Invoke ("GeneratorIsActive", Random.Range(120, 180));
+	}
+	public void GeneratorIsActive (){
+		if(!isActive && canGenerate)
+		{
+			// Position and rotation use two separate random picks, so they can come from different
+			// spawn points.
+			Instantiate (healthGenerator, generatorObjects [Random.Range (0, generatorObjects.Length)].transform.position, generatorObjects [Random.Range (0, generatorObjects.Length)].transform.rotation);
+			isActive = true;
+			canGenerate = false;
+		}
+	}
+}

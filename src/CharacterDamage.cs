@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An enemy's hit points.
+/// </summary>
+public class CharacterDamage : MonoBehaviour {
+	public float hitPoints;
+}

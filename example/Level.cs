@@ -103,6 +103,7 @@ public class Level {
 		Trigger("Pickup_Health", "Pickup", 14);
 		Trigger("C4", "Pickup", 400);
 		Trigger("Key", "Pickup", 16);
+		Trigger("Key", "Pickup", 590);
 
 		GameObject enemy = Make("Enemy", true, 300);
 		enemy.AddComponent<CharacterDamage>().hitPoints = 120;

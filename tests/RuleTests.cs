@@ -35,7 +35,7 @@ public class RuleTests {
 	public void SecondKeyIsRefusedWhileOneIsHeld (){
 		Level level = new Level();
 		level.PickUp(level["Key"]);
-		GameObject secondKey = level.Trigger("Key", "Pickup", 18);
+		GameObject secondKey = level.objects.FindLast(o => o.name == "Key");
 		level.PickUp(secondKey);
 		Assert.True(secondKey && secondKey.activeSelf);
 		Assert.Equal("1", GameController.instance.keyCountText.text);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine, so the level's scripts build and run outside the editor.
-// It holds only what the scripts call. Nothing here draws, plays sound or simulates physics:
+// It holds what the scripts call and the host's side (Host, Animator.playing and
+// PlayerPrefs.GetString, for the host to read). Nothing here draws, plays sound or simulates physics:
 // the host (the example or a test) builds the objects, sends the engine's messages with
 // SendMessage and moves the clock with Host.Advance.
 using System;
@@ -150,13 +151,11 @@ namespace UnityEngine {
 			this.y = y;
 			this.z = z;
 		}
-		public override string ToString (){ return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 	public struct Quaternion {
-		public float x, y, z, w;
 	}
 	public struct Color {
-		public float r, g, b, a;
+		public float a;
 	}
 
 	public class WaitForSeconds {

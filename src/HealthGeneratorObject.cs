@@ -9,9 +9,9 @@ public class HealthGeneratorObject : MonoBehaviour {
 	void OnTriggerEnter (Collider other){
 		if (other.gameObject.tag == "Player") {
 			float tempHealth = other.GetComponent<FPSPlayer> ().hitPoints;
-			// Above 75 heals to 100; below 75 adds 25, e.g. 40 becomes 65. Exactly 75, full or
-			// dead players gain nothing.
-			if (tempHealth < 100f && tempHealth >75f) {
+			// From 75 up heals to 100; below 75 adds 25, e.g. 40 becomes 65. Full or dead players
+			// gain nothing.
+			if (tempHealth < 100f && tempHealth >=75f) {
 				other.GetComponent<FPSPlayer> ().hitPoints = 100f;
 			} else if (tempHealth <75f && tempHealth >0) {
 				other.GetComponent<FPSPlayer> ().hitPoints = tempHealth + 25;

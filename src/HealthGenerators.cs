@@ -25,9 +25,8 @@ public class HealthGenerators : MonoBehaviour {
 	public void GeneratorIsActive (){
 		if(!isActive && canGenerate)
 		{
-			// Position and rotation use two separate random picks, so they can come from different
-			// spawn points.
-			Instantiate (healthGenerator, generatorObjects [Random.Range (0, generatorObjects.Length)].transform.position, generatorObjects [Random.Range (0, generatorObjects.Length)].transform.rotation);
+			int spawnIndex = Random.Range (0, generatorObjects.Length);
+			Instantiate (healthGenerator, generatorObjects [spawnIndex].transform.position, generatorObjects [spawnIndex].transform.rotation);
 			isActive = true;
 			canGenerate = false;
 		}

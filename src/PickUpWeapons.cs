@@ -94,6 +94,7 @@ public class PickUpWeapons : MonoBehaviour{
 
 				PlayerPrefs.Save ();
 				shortRangeWeapons = true;
+				zoom.SetActive(false);
 				reload.SetActive(false);
 				autoshoot.SetActive(false);
 				fire.SetActive(true);

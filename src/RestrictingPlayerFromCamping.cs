@@ -32,8 +32,7 @@ public class RestrictingPlayerFromCamping : MonoBehaviour
 						damageEffect.SetActive (false);
 				else {
 				}
-				// Alpha is changed only on this copy of the colour and never written back to the
-				// Image.
+				// Alpha is changed on this copy of the colour and written back to the Image.
 				tempColor = damageEffect.gameObject.GetComponent<Image> ().color;
 				wanringText.SetActive(false);
 		}
@@ -77,35 +76,30 @@ public class RestrictingPlayerFromCamping : MonoBehaviour
 				}
 		}
 		/// <summary>
-		/// The loops toggle alphaComplete each call and leave alpha at 255 or 0; colour alpha
-		/// values above 1 count as fully opaque.
+		/// Each call steps the overlay's alpha by 1/255, fading it in to opaque and back out to
+		/// clear.
 		/// </summary>
 		public void damageEffectMethod()
 		{
 		damageEffect.SetActive(true);
 				if(alphaComplete == false)
 		{
-				for(int i = 1; i<=255;i++)
-				{
-					tempColor.a = i;
-						if(i ==255)
+					tempColor.a += 1f / 255f;
+						if(tempColor.a >= 1f)
 						{
 							alphaComplete =true;
 						}
-				}
 
 		}
 		else if(alphaComplete) {
-				for(int i = 255; i>=0;i--)
-				{
-					tempColor.a = i;
-					if(i ==0)
+					tempColor.a -= 1f / 255f;
+					if(tempColor.a <= 0f)
 					{
 						alphaComplete = false;
 					}
-				}
 				
 			}
+		damageEffect.GetComponent<Image> ().color = tempColor;
 		}
 public void disableEffect()
 		{

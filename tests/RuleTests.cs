@@ -9,7 +9,7 @@ public class RuleTests {
 
 	[Theory]
 	[InlineData(40, 65)]
-	[InlineData(75, 75)]
+	[InlineData(75, 100)]
 	[InlineData(100, 100)]
 	public void HealthPickupHealsByBand (float before, float after){
 		Level level = new Level();

@@ -17,12 +17,12 @@ public class ActiveKeys : MonoBehaviour {
 	/// </summary>
 	public void activeHasKeys (){
 		for (int i = 0; i < doors.Length; i++) {
-			doors[i].GetComponent<DoorManager>().hasKey = true;;
+			doors[i].GetComponent<DoorManager>().hasKey = true;
 		}
 	}
 	public void deactiveHasKeys (){
 		for (int i = 0; i < doors.Length; i++) {
-			doors[i].GetComponent<DoorManager>().hasKey = false;;
+			doors[i].GetComponent<DoorManager>().hasKey = false;
 		}
 	}
 }

@@ -189,7 +189,7 @@ public class PlayerTriggerController : MonoBehaviour
 		// isfirsttime is never set in this class, so the explosion spawns whenever called.
 		if(isfirsttime==false)
 		{
-			GameObject exp = Instantiate (explosion, c4Object.transform.position, c4Object.transform.rotation)as GameObject;
+			Instantiate (explosion, c4Object.transform.position, c4Object.transform.rotation);
 			Destroy(c4Object);
 		}
 	}

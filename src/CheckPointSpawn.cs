@@ -10,13 +10,13 @@ public class CheckPointSpawn : MonoBehaviour {
 	void Start () {
 		// Defaults to 0 when nothing is saved, so the first array entry is the fresh-start
 		// position.
-		int temp = PlayerPrefs.GetInt ("checkpoint",0);
+		int savedCheckpoint = PlayerPrefs.GetInt ("checkpoint",0);
 		for(int i =0;i<checkpoints.Length;i++){
 			// An index outside the array matches no entry and leaves the player where the scene
 			// placed them.
-			if(i==temp)
+			if(i==savedCheckpoint)
 			{
-				FpsPlayer.transform.position = checkpoints[i].transform.position;;
+				FpsPlayer.transform.position = checkpoints[i].transform.position;
 			}
 		}
 	}

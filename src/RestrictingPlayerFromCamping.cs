@@ -10,7 +10,7 @@ public class RestrictingPlayerFromCamping : MonoBehaviour
 	public GameObject wanringText;
 	public GameObject damageEffect;
 	int counter;
-	int tempCounter;
+	int movedCounter;
 	Vector3 normal = new Vector3 (0f, 0f, 0f);
 	bool isdead;
 	Color tempColor;
@@ -22,16 +22,12 @@ public class RestrictingPlayerFromCamping : MonoBehaviour
 				instance = this;
 				if (damageEffect.activeSelf)
 						damageEffect.SetActive (false);
-				else {
-				}
 		}
 
 		void Start ()
 		{
 				if (damageEffect.activeSelf)
 						damageEffect.SetActive (false);
-				else {
-				}
 				// Alpha is changed on this copy of the colour and written back to the Image.
 				tempColor = damageEffect.gameObject.GetComponent<Image> ().color;
 				wanringText.SetActive(false);
@@ -47,10 +43,10 @@ public class RestrictingPlayerFromCamping : MonoBehaviour
 				if (thumb.localPosition.x == 0 && thumb.localPosition.y == 0) {
 						forcePlayerToMove ();
 				} else {
-						tempCounter++;
-						if (tempCounter > 250) {
+						movedCounter++;
+						if (movedCounter > 250) {
 								counter = 0;
-								tempCounter = 0;
+								movedCounter = 0;
 								wanringText.SetActive (false);
 								disableEffect ();
 						} else {
